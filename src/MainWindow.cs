@@ -136,11 +136,11 @@ namespace LiveRecording
             string d = string.IsNullOrEmpty(txtselectFolderPath.Text) ? filename : System.IO.Path.Combine(txtselectFolderPath.Text, filename);
             bool isstop = check1.IsChecked.HasValue && check1.IsChecked.Value;
             string file = d + DateTime.Now.ToString("yyyy-MM-dd-HH-mm-ss") + ".flv";
-            int timesfile = 60;
+            int timesfile;
             // Leading zeros are stripped so "0" or "000" count as empty and keep the 60-minute
-            // default, and "05" parses as 5.
-            if (!string.IsNullOrEmpty(tb.Text.TrimStart(new char[] { '0' })))
-                timesfile = Convert.ToInt32(tb.Text.TrimStart(new char[] { '0' }));
+            // default, and "05" parses as 5; pasted text that is no number also keeps 60.
+            if (!int.TryParse(tb.Text.TrimStart(new char[] { '0' }), out timesfile))
+                timesfile = 60;
 
             Thread t = new Thread(new ThreadStart(() =>
             {
@@ -169,7 +169,7 @@ namespace LiveRecording
                                     {
                                         fs.Write(buffer, 0, byteRead);
                                         fs.Flush();
-                                        count = count + byteRead;
+                                        Interlocked.Add(ref count, byteRead);
                                         stoptime = 0;
                                     }
                                     // A read error is treated like an empty read, so a dropped
@@ -213,11 +213,11 @@ namespace LiveRecording
                 }
                 catch (System.Net.WebException ex)
                 {
-
+                    WaitAfterError(ex);
                 }
                 catch (Exception ex)
                 {
-
+                    WaitAfterError(ex);
                 }
                 finally
                 {
@@ -236,6 +236,20 @@ namespace LiveRecording
             t.Start();
         }
 
+        /// <summary>
+        /// A failed request or file shows why and waits ten seconds, as a dropped connection does,
+        /// before the finally block in Down looks the room up again.
+        /// </summary>
+        private void WaitAfterError(Exception ex)
+        {
+            this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, (ThreadStart)delegate()
+            {
+                blockLog.Text = "录制失败:" + ex.Message + ",10秒后重新检测主播是否在线";
+            });
+            for (int i = 0; i < 10 && isrun; i++)
+                Thread.Sleep(1000);
+        }
+
         private void folderSelect_Click(object sender, RoutedEventArgs e)
         {
             System.Windows.Forms.FolderBrowserDialog dlg = new System.Windows.Forms.FolderBrowserDialog();
@@ -249,6 +263,8 @@ namespace LiveRecording
             config.roomnumber = txtrootNum.Text;
             config.savepath = i;
             config.isxy = checkxb.IsChecked.Value;
+            config.ischeckSeparateFile = check1.IsChecked.HasValue ? check1.IsChecked.Value : false;
+            config.timeToSeparateFile = tb.Text;
             this.serialize(config);
         }
 
@@ -285,13 +301,14 @@ namespace LiveRecording
                 this.serialize(config);
 
                 var num = txtrootNum.Text;
+                // Set before the thread starts, so a stop during the first lookup waits for it.
+                ischeckonline = true;
                 Thread r = new Thread(() =>
                 {
                     string url = string.Empty;
                     // "3" means the host is offline, and an empty string means the lookup or
                     // parsing failed; both keep polling.
                     if (!isxy) url = getdata(num); else url = getxbdata(num);
-                    ischeckonline = true;
                     while ((url == "3" || url == string.Empty) && isrun)
                     {
                         isjc = true;
@@ -320,7 +337,8 @@ namespace LiveRecording
                         {
                             blockLog.Text = "";
                         }
-                        else
+                        // A stop during the lookup starts no download.
+                        else if (isrun)
                         {
                             isjc = false;
                             blockLog.Text = "正在下载";
@@ -383,13 +401,13 @@ namespace LiveRecording
                 {
                     time++;
                     blockTime.Text = TimeSpan.FromSeconds(time).ToString();
+                    long bytes = Interlocked.Exchange(ref count, 0);
                     // 838860.8 is 0.8 × 1024 × 1024, so rates from 0.8 MB/s upward are shown in
                     // MB/s.
-                    if (count >= 838860.8)
-                        blockdownspeed.Text = (count / 1024.0 / 1024.0).ToString("0.0") + "MB/s";
+                    if (bytes >= 838860.8)
+                        blockdownspeed.Text = (bytes / 1024.0 / 1024.0).ToString("0.0") + "MB/s";
                     else
-                        blockdownspeed.Text = (count / 1024.0).ToString("0.0") + "KB/s";
-                    count = 0;
+                        blockdownspeed.Text = (bytes / 1024.0).ToString("0.0") + "KB/s";
                 }
                 else
                 {
@@ -450,8 +468,8 @@ namespace LiveRecording
             }
         }
         /// <summary>
-        /// Same contract as getdata: a stream URL, "3" when playstatus is "0", or empty. When no
-        /// stream URL is present, the extracted HOSTINFO text itself is returned.
+        /// Same contract as getdata: a stream URL, "3" when playstatus is "0", or empty, also when
+        /// no stream URL is present.
         /// </summary>
         private string getxbdata(string room)
         {
@@ -485,6 +503,7 @@ namespace LiveRecording
                 }
 
                 var data = JsonToObject<xymodel>(r);
+                r = string.Empty;
                 if (data.roominfo.playstatus == "0")
                 {
                     r = "3";
