@@ -23,7 +23,7 @@ namespace LiveRecording
         /// display fields are only touched there.
         /// </summary>
         private System.Threading.Timer timer;
-        private string vison = "1.8";
+        private string version = "1.8";
         [Serializable]
         public class localconfig
         {
@@ -58,7 +58,7 @@ namespace LiveRecording
         /// </summary>
         private void MainWindow_Loaded(object sender, RoutedEventArgs e)
         {
-            this.Title = "追影熊猫TV录制助手-" + vison;
+            this.Title = "追影熊猫TV录制助手-" + version;
             bool update = false;
             KnightsWarriorAutoupdater.IAutoUpdater autoUpdater = null;
             try
@@ -101,13 +101,13 @@ namespace LiveRecording
             }
             btnEnd.IsEnabled = false;
             AutoResetEvent are = new AutoResetEvent(false);
-            // First tick fires immediately, then every 1000 ms; ChangeSpped relies on that
+            // First tick fires immediately, then every 1000 ms; ChangeSpeed relies on that
             // one-second period to turn the byte count into a per-second rate.
-            timer = new System.Threading.Timer(ChangeSpped, are, 0, 1000);
+            timer = new System.Threading.Timer(ChangeSpeed, are, 0, 1000);
         }
 
         /// <summary>
-        /// Bytes written since the last tick; the download thread adds to it and ChangeSpped reads
+        /// Bytes written since the last tick; the download thread adds to it and ChangeSpeed reads
         /// and resets it, so it is a per-second total.
         /// </summary>
         long count = 0;
@@ -291,7 +291,7 @@ namespace LiveRecording
                 checkxb.IsEnabled = false;
                 txtrootNum.IsEnabled = false;
                 tb.IsEnabled = false;
-                this.Title = "追影熊猫TV录制助手-" + vison + " - 房间:" + txtrootNum.Text;
+                this.Title = "追影熊猫TV录制助手-" + version + " - 房间:" + txtrootNum.Text;
                 isrun = true;
                 var isxy = checkxb.IsChecked.HasValue ? checkxb.IsChecked.Value : false;
                 localconfig config = new localconfig() { roomnumber = txtrootNum.Text, savepath = txtselectFolderPath.Text, isxy = isxy };
@@ -392,7 +392,7 @@ namespace LiveRecording
         }
 
         double time = 0;
-        private void ChangeSpped(object o)
+        private void ChangeSpeed(object o)
         {
             this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, (ThreadStart)delegate()
             {
