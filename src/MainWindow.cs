@@ -94,10 +94,10 @@ namespace LiveRecording
                 this.txtselectFolderPath.Text = lo.savepath;
                 this.txtrootNum.Text = lo.roomnumber;
                 this.checkxb.IsChecked = lo.isxy;
-                this.check1.IsChecked = lo.ischeckSeparateFile;
+                this.checkSeparateFile.IsChecked = lo.ischeckSeparateFile;
                 // An empty saved interval falls back to 60 minutes, the same default used by Down
                 // and btnStart_Click.
-                this.tb.Text = string.IsNullOrEmpty(lo.timeToSeparateFile) ? "60" : lo.timeToSeparateFile;
+                this.txtTimeToSeparateFile.Text = string.IsNullOrEmpty(lo.timeToSeparateFile) ? "60" : lo.timeToSeparateFile;
             }
             btnEnd.IsEnabled = false;
             AutoResetEvent are = new AutoResetEvent(false);
@@ -134,12 +134,12 @@ namespace LiveRecording
             // Example: folder "D:\rec" and prefix "panda_123_" give
             // "D:\rec\panda_123_2024-01-02-03-04-05.flv".
             string d = string.IsNullOrEmpty(txtselectFolderPath.Text) ? filename : System.IO.Path.Combine(txtselectFolderPath.Text, filename);
-            bool isstop = check1.IsChecked.HasValue && check1.IsChecked.Value;
+            bool isstop = checkSeparateFile.IsChecked.HasValue && checkSeparateFile.IsChecked.Value;
             string file = d + DateTime.Now.ToString("yyyy-MM-dd-HH-mm-ss") + ".flv";
             int timesfile;
             // Leading zeros are stripped so "0" or "000" count as empty and keep the 60-minute
             // default, and "05" parses as 5; pasted text that is no number also keeps 60.
-            if (!int.TryParse(tb.Text.TrimStart(new char[] { '0' }), out timesfile))
+            if (!int.TryParse(txtTimeToSeparateFile.Text.TrimStart(new char[] { '0' }), out timesfile))
                 timesfile = 60;
 
             Thread t = new Thread(new ThreadStart(() =>
@@ -263,8 +263,8 @@ namespace LiveRecording
             config.roomnumber = txtrootNum.Text;
             config.savepath = i;
             config.isxy = checkxb.IsChecked.Value;
-            config.ischeckSeparateFile = check1.IsChecked.HasValue ? check1.IsChecked.Value : false;
-            config.timeToSeparateFile = tb.Text;
+            config.ischeckSeparateFile = checkSeparateFile.IsChecked.HasValue ? checkSeparateFile.IsChecked.Value : false;
+            config.timeToSeparateFile = txtTimeToSeparateFile.Text;
             this.serialize(config);
         }
 
@@ -283,20 +283,20 @@ namespace LiveRecording
             {
                 // Also rewrites an all-zero interval as 60 in the box, so the saved config matches
                 // what Down will use.
-                if (string.IsNullOrEmpty(tb.Text.TrimStart(new char[] { '0' })))
-                    tb.Text = "60";
+                if (string.IsNullOrEmpty(txtTimeToSeparateFile.Text.TrimStart(new char[] { '0' })))
+                    txtTimeToSeparateFile.Text = "60";
                 btnStart.IsEnabled = false;
                 btnEnd.IsEnabled = true;
-                check1.IsEnabled = false;
+                checkSeparateFile.IsEnabled = false;
                 checkxb.IsEnabled = false;
                 txtrootNum.IsEnabled = false;
-                tb.IsEnabled = false;
+                txtTimeToSeparateFile.IsEnabled = false;
                 this.Title = "追影熊猫TV录制助手-" + version + " - 房间:" + txtrootNum.Text;
                 isrun = true;
                 var isxy = checkxb.IsChecked.HasValue ? checkxb.IsChecked.Value : false;
                 localconfig config = new localconfig() { roomnumber = txtrootNum.Text, savepath = txtselectFolderPath.Text, isxy = isxy };
-                config.ischeckSeparateFile = check1.IsChecked.HasValue ? check1.IsChecked.Value : false;
-                config.timeToSeparateFile = tb.Text;
+                config.ischeckSeparateFile = checkSeparateFile.IsChecked.HasValue ? checkSeparateFile.IsChecked.Value : false;
+                config.timeToSeparateFile = txtTimeToSeparateFile.Text;
 
                 this.serialize(config);
 
@@ -380,11 +380,11 @@ namespace LiveRecording
                     blockLog.Text = "结束";
                     btnEnd.Content = "结束";
                     btnStart.IsEnabled = true;
-                    check1.IsEnabled = true;
+                    checkSeparateFile.IsEnabled = true;
                     checkxb.IsEnabled = true;
                     txtrootNum.IsEnabled = true;
                     blockdownspeed.Text = "";
-                    tb.IsEnabled = true;
+                    txtTimeToSeparateFile.IsEnabled = true;
                 });
             });
             r.IsBackground = true;
@@ -681,7 +681,7 @@ namespace LiveRecording
             }
         }
 
-        private void tb_PreviewTextInput(object sender, TextCompositionEventArgs e)
+        private void txtTimeToSeparateFile_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
             // Blocks any typed text containing a non-digit; pasted text does not raise this event.
             Regex re = new Regex("[^0-9]+");
