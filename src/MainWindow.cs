@@ -100,10 +100,9 @@ namespace LiveRecording
                 this.txtTimeToSeparateFile.Text = string.IsNullOrEmpty(lo.timeToSeparateFile) ? "60" : lo.timeToSeparateFile;
             }
             btnEnd.IsEnabled = false;
-            AutoResetEvent are = new AutoResetEvent(false);
             // First tick fires immediately, then every 1000 ms; ChangeSpeed relies on that
             // one-second period to turn the byte count into a per-second rate.
-            timer = new System.Threading.Timer(ChangeSpeed, are, 0, 1000);
+            timer = new System.Threading.Timer(ChangeSpeed, null, 0, 1000);
         }
 
         /// <summary>
@@ -133,9 +132,9 @@ namespace LiveRecording
         {
             // Example: folder "D:\rec" and prefix "panda_123_" give
             // "D:\rec\panda_123_2024-01-02-03-04-05.flv".
-            string d = string.IsNullOrEmpty(txtselectFolderPath.Text) ? filename : System.IO.Path.Combine(txtselectFolderPath.Text, filename);
-            bool isstop = checkSeparateFile.IsChecked.HasValue && checkSeparateFile.IsChecked.Value;
-            string file = d + DateTime.Now.ToString("yyyy-MM-dd-HH-mm-ss") + ".flv";
+            string filePrefix = string.IsNullOrEmpty(txtselectFolderPath.Text) ? filename : System.IO.Path.Combine(txtselectFolderPath.Text, filename);
+            bool isSeparateFile = checkSeparateFile.IsChecked.HasValue && checkSeparateFile.IsChecked.Value;
+            string file = filePrefix + DateTime.Now.ToString("yyyy-MM-dd-HH-mm-ss") + ".flv";
             int timesfile;
             // Leading zeros are stripped so "0" or "000" count as empty and keep the 60-minute
             // default, and "05" parses as 5; pasted text that is no number also keeps 60.
@@ -162,7 +161,7 @@ namespace LiveRecording
                                 // time counts seconds and includes the restart gaps; with
                                 // splitting on and timesfile 60 the loop exits once time reaches a
                                 // multiple of 3600, and the finally block then starts a new file.
-                                while (isrun && !(((time % (timesfile * 60)) == 0 && time > 0) && isstop))
+                                while (isrun && !(((time % (timesfile * 60)) == 0 && time > 0) && isSeparateFile))
                                 {
                                     //将读到的数据写入文件
                                     if (byteRead > 0)
@@ -256,12 +255,12 @@ namespace LiveRecording
             var r = dlg.ShowDialog();
             if (r == System.Windows.Forms.DialogResult.Cancel)
                 return;
-            var i = dlg.SelectedPath.Trim();
-            txtselectFolderPath.Text = i;
+            var selectedPath = dlg.SelectedPath.Trim();
+            txtselectFolderPath.Text = selectedPath;
 
             localconfig config = new localconfig();
             config.roomnumber = txtrootNum.Text;
-            config.savepath = i;
+            config.savepath = selectedPath;
             config.isxy = checkxb.IsChecked.Value;
             config.ischeckSeparateFile = checkSeparateFile.IsChecked.HasValue ? checkSeparateFile.IsChecked.Value : false;
             config.timeToSeparateFile = txtTimeToSeparateFile.Text;
